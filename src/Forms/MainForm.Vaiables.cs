@@ -1,0 +1,40 @@
+/*
+ * Declares the main form's shared state (statistics service, start path, run flag and server port)
+ * and imports Win32 calls that set the process shutdown order and register a shutdown-block reason
+ * for a window.
+ */
+using System;
+using System.Runtime.InteropServices;
+
+using Pin.Handler;
+
+namespace Pin.Forms
+{
+    /// <summary>
+    /// 主窗体
+    /// </summary>
+    public partial class MainForm
+    {
+        private StatisticsService _statisticsService;//统计服务
+
+        private string _appFullStartFilepath;//当前 Application 运行路径
+
+        private bool _isRunNow = false;
+
+        public int _serverPort;
+
+        public MainForm()
+        {
+        }
+
+        /// <summary>
+        /// The level sets the process's shutdown priority, and the flags accept values such as
+        /// SHUTDOWN_NORETRY.
+        /// </summary>
+        [DllImport("kernel32.dll")]
+        private static extern bool SetProcessShutdownParameters(uint level, uint flags);
+
+        [DllImport("user32.dll")]
+        public static extern bool ShutdownBlockReasonCreate(IntPtr hWnd, [MarshalAs(UnmanagedType.LPWStr)] string pwszReason);
+    }
+}

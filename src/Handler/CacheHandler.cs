@@ -1,0 +1,288 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Linq;
+using System.Windows.Forms;
+using Pin.Model;
+
+namespace Pin.Handler
+{
+    public class CacheHandler
+    {
+        public static Hashtable Load()
+        {
+            Hashtable cache = ReadCacheFile();
+            if (cache.Contains("LastConnect") && cache.Contains("LineData"))
+            {
+                string text = cache["LastConnect"].ToString();
+                string text2 = cache["LineData"].ToString();
+                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LastConnect", text))
+                {
+                    cache["LastConnect"] = EncryptText("SocksPinKey", "SocksPinSalt", text);
+                }
+
+                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LineData", text2))
+                {
+                    cache["LineData"] = EncryptText("SocksPinKey", "SocksPinSalt", text2);
+                }
+
+                return cache;
+            }
+
+            return new Hashtable();
+        }
+
+        private static Hashtable ReadCacheFile()
+        {
+            Hashtable hashtable = new Hashtable();
+
+            if (File.Exists(Global.cacheFile))
+            {
+                FileAttributes attributes = File.GetAttributes(Global.cacheFile);
+                try
+                {
+                    File.SetAttributes(Global.cacheFile, attributes & ~FileAttributes.Hidden);
+                }
+                catch (Exception)
+                {
+                    File.SetAttributes(Global.cacheFile, attributes ^ FileAttributes.Hidden);
+                    hashtable = ReadCacheFile();
+                }
+            }
+            else
+            {
+                return hashtable;
+            }
+
+            StreamReader streamReader = new StreamReader(Global.cacheFile);
+            while (streamReader.Peek() >= 0)
+            {
+                string text = streamReader.ReadLine();
+                string[] array = text.Split('|');
+                if (array.Length == 2 && !hashtable.ContainsKey(array[0]))
+                {
+                    hashtable.Add(array[0], array[1]);
+                }
+            }
+
+            streamReader.Close();
+            return hashtable;
+        }
+
+        public static bool Save(Hashtable hs)
+        {
+            if (hs == null)
+            {
+                return false;
+            }
+
+            string text = "";
+            try
+            {
+                if (hs.ContainsKey("LastConnect"))
+                {
+                    text = hs["LastConnect"].ToString();
+                }
+
+                if (hs.ContainsKey("LineData"))
+                {
+                    hs["LineData"] = ToUserCode((UserConfig)hs["LineData"]);
+                    hs["LastConnect"] = FromUserCode(text);
+                    text = hs["LineData"].ToString();
+                }
+            }
+            catch
+            {
+            }
+
+            if (text.Length > 0)
+            {
+                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LineData", text))
+                {
+                    try
+                    {
+                        hs["LineData"] = EncryptText("SocksPinKey", "SocksPinSalt", text);
+                    }
+                    catch
+                    {
+                    }
+
+                    try
+                    {
+                        hs["LastConnect"] = EncryptText("SocksPinKey", "SocksPinSalt", text);
+                    }
+                    catch
+                    {
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        hs["LineData"] = FromUserCode(text);
+                    }
+                    catch
+                    {
+                    }
+
+                    try
+                    {
+                        hs["LastConnect"] = FromUserCode(text);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+
+            bool flag = false;
+
+            try
+            {
+                flag = File.Exists(Global.cacheFile);
+            }
+            catch
+            {
+                return false;
+            }
+
+            if (flag)
+            {
+                try
+                {
+                    File.SetAttributes(Global.cacheFile, FileAttributes.Normal);
+                }
+                catch
+                {
+                }
+            }
+            else
+            {
+                DeleteData();
+            }
+
+            using (StreamWriter streamWriter = new StreamWriter(Global.cacheFile, append: false))
+            {
+                try
+                {
+                    string[] array = hs.Keys.Cast<string>().ToArray();
+                    foreach (string text2 in array)
+                    {
+                        streamWriter.WriteLine(text2 + "|" + ((hs[text2] == null) ? "" : hs[text2].ToString()));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("设置保存失败，原因：\r\n" + ex.Message, "保存");
+                    return false;
+                }
+            }
+
+            try
+            {
+                File.SetAttributes(Global.cacheFile, FileAttributes.Hidden);
+            }
+            catch
+            {
+            }
+
+            return true;
+        }
+
+        private static bool ContainsEncryptedKey(string key, string salt, string name, string data)
+        {
+            if (key != null && key.Length > 0 && name != null && name.Length > 0 && salt != null && salt.Length > 0)
+            {
+                byte[] array = new byte[8];
+                array = Encoding.Default.GetBytes(salt);
+                DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
+                byte[] encrypted = Convert.FromBase64String(data);
+                byte[] rgbKey = dESCryptoServiceProvider.CreateDecryptor(Encoding.Default.GetBytes(key), array).TransformFinalBlock(encrypted, 0, encrypted.Length);
+                dESCryptoServiceProvider.Clear();
+                string @string = Encoding.Default.GetString(rgbKey);
+                return @string.Contains(name + "=");
+            }
+
+            return false;
+        }
+
+        private static string EncryptText(string key, string salt, string text)
+        {
+            if (key != null && key.Length > 0 && text != null && text.Length > 0 && salt != null && salt.Length > 0)
+            {
+                try
+                {
+                    byte[] bytes = Encoding.Default.GetBytes(text);
+                    return SimpleAes.Encrypt(bytes, key, salt);
+                }
+                catch
+                {
+                    return "";
+                }
+            }
+
+            return "";
+        }
+
+        public static void DeleteData()
+        {
+            if (File.Exists(Global.cacheFile))
+            {
+                FileAttributes attributes = File.GetAttributes(Global.cacheFile);
+                File.SetAttributes(Global.cacheFile, attributes ^ FileAttributes.Hidden);
+                try
+                {
+                    File.SetAttributes(Global.cacheFile, FileAttributes.Normal);
+                }
+                catch
+                {
+                }
+
+                File.Delete(Global.cacheFile);
+            }
+        }
+
+        private static string ToUserCode(UserConfig config)
+        {
+            return config.UserCode();
+        }
+
+        private static UserConfig FromUserCode(string code)
+        {
+            return UserConfig.FromUserCode(code);
+        }
+
+        public static Hashtable SetCache(Hashtable cacheHs, string key, string value)
+        {
+            if (cacheHs == null)
+            {
+                cacheHs = Load();
+            }
+
+            cacheHs[key] = value;
+
+            try
+            {
+                File.SetAttributes(Global.cacheFile, FileAttributes.Normal);
+            }
+            catch
+            {
+            }
+
+            Save(cacheHs);
+            return cacheHs;
+        }
+
+        public static string GetCache(Hashtable cacheHs, string key)
+        {
+            if (cacheHs == null)
+            {
+                cacheHs = Load();
+            }
+
+            return cacheHs[key] == null ? "" : cacheHs[key].ToString();
+        }
+    }
+}

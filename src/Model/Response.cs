@@ -1,0 +1,7 @@
+namespace Pin.Model
+{
+    public class Response
+    {
+        public string type { get; set; }
+    }
+}
