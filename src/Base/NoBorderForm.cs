@@ -18,6 +18,19 @@ public class NoBorderForm : Form
 
     private bool aeroEnabled;
 
+    private const int CS_DROPSHADOW = 0x00020000;
+
+    private const int WM_NCPAINT = 0x0085;
+
+    private const int WM_NCLBUTTONDOWN = 0x00A1;
+
+    private const int HTCAPTION = 2;
+
+    /// <summary>
+    /// user32 and dwmapi exist only on Windows; elsewhere the calls that need them are skipped.
+    /// </summary>
+    private static bool IsWindows => Environment.OSVersion.Platform == PlatformID.Win32NT;
+
     [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Unicode)]
     public static extern nint SendMessage(nint hwnd, int wMsg, nint wParam, nint lParam);
 
@@ -46,7 +59,13 @@ public class NoBorderForm : Form
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            aeroEnabled = CheckAeroEnabled();
+            CreateParams cp = base.CreateParams;
+            if (!aeroEnabled)
+            {
+                cp.ClassStyle |= CS_DROPSHADOW;
+            }
+            return cp;
         }
     }
 
@@ -60,32 +79,60 @@ public class NoBorderForm : Form
     [MethodImpl(MethodImplOptions.NoInlining)]
     public NoBorderForm()
     {
+        InitializeComponent();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private bool CheckAeroEnabled()
     {
-        return true;
+        if (IsWindows && Environment.OSVersion.Version.Major >= 6)
+        {
+            int enabled = 0;
+            DwmIsCompositionEnabled(ref enabled);
+            return enabled == 1;
+        }
+        return false;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void WndProc(ref Message m)
     {
+        // aeroEnabled is only ever true on Windows, where the dwmapi calls exist.
+        if (m.Msg == WM_NCPAINT && aeroEnabled)
+        {
+            int value = 2; // DWMNCRP_ENABLED
+            DwmSetWindowAttribute(Handle, 2, ref value, 4); // DWMWA_NCRENDERING_POLICY
+            MARGINS margins = new MARGINS { leftWidth = 1, rightWidth = 1, topHeight = 1, bottomHeight = 1 };
+            DwmExtendFrameIntoClientArea(Handle, ref margins);
+        }
+        base.WndProc(ref m);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected void DragWindow(object sender, MouseEventArgs e)
     {
+        if (e.Button == MouseButtons.Left && IsWindows)
+        {
+            ReleaseCapture();
+            SendMessage(Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
+        if (disposing && components != null)
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void InitializeComponent()
     {
+        components = new Container();
+        FormBorderStyle = FormBorderStyle.None;
     }
 
     /// <summary>

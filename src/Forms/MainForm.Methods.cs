@@ -16,7 +16,9 @@ namespace Pin.Forms
     {
         public void ShowForm()
         {
+            ShowWindow();
             Show();
+            Activate();
         }
 
         /// <summary>
@@ -81,6 +83,20 @@ namespace Pin.Forms
             {
                 isAliveStatus = state;
             }
+        }
+
+        /// <summary>
+        /// 同步后端运行状态
+        /// </summary>
+        private void SetAsync(bool isAlive, string info)
+        {
+        }
+
+        /// <summary>
+        /// 刷新托盘通知内容
+        /// </summary>
+        private void SetNotifyData()
+        {
         }
     }
 }

@@ -1,11 +1,12 @@
 /*
- * Adds two public members to the main form: a top-bar switch that takes a main-page flag, and a
- * shortcut method that returns true.
+ * Adds the main form's top-bar members: a top-bar switch that takes a main-page flag, the port
+ * setting's Save, Reset and OK buttons, and a desktop shortcut through the Windows Script Host.
  */
 using IWshRuntimeLibrary;
 
 using Pin.Base;
 
+using System;
 using System.IO;
 using System.Windows.Forms;
 
@@ -21,7 +22,43 @@ namespace Pin.Forms
 
         public bool CreateDesktopShortcut(string FileName, string exePath, string workingDir, string iconPath)
         {
-            return true;
+            try
+            {
+                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), FileName + ".lnk");
+                IWshShortcut shortcut = (IWshShortcut)new WshShell().CreateShortcut(path);
+                shortcut.TargetPath = exePath;
+                shortcut.WorkingDirectory = workingDir;
+                shortcut.IconLocation = iconPath;
+                shortcut.Save();
+                return true;
+            }
+            catch (Exception e)
+            {
+                Utils.Logging.Error("CreateDesktopShortcut", e.Message, e);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 保存端口：空或非数字时保持原值
+        /// </summary>
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            if (int.TryParse(tbPort.Text, out int port))
+            {
+                _serverPort = port;
+            }
+        }
+
+        private void btnReset_Click(object sender, EventArgs e)
+        {
+            tbPort.Text = _serverPort.ToString();
+        }
+
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            btnSave_Click(sender, e);
+            Hide();
         }
     }
 }

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 using Pin.Handler;
 
@@ -23,8 +24,15 @@ namespace Pin.Forms
 
         public int _serverPort;
 
+        private bool isAliveStatus = false;//后端是否存活
+
         public MainForm()
         {
+            InitializeComponent();
+            _appFullStartFilepath = Application.ExecutablePath;
+            FormClosing += Form_FormClosing;
+            Application.ApplicationExit += Application_ApplicationExit;
+            AliveState(true, "启动");
         }
 
         /// <summary>

@@ -3,14 +3,11 @@
  * call to Quit reports the service as not alive, pushes the notify data, disposes the form and
  * exits the process.
  */
-using AppBasic.Configuration;
-using AppBasic.Utils;
 using IWshRuntimeLibrary;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Pin.Base;
 using Pin.Handler;
-using Pin.Models;
 using System;
 using System.IO;
 using System.Windows.Forms;

@@ -15,5 +15,19 @@ namespace Pin.Model
             get => Server;
             set => Server = value;
         }
+
+        /// <summary>
+        /// The same list as server, created when server is null.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<ServerStatItem> Statistic => Server ??= new List<ServerStatItem>();
+
+        public ulong SumUp { get; set; }
+
+        public ulong SumDown { get; set; }
+
+        public ulong TotalUp { get; set; }
+
+        public ulong TotalDown { get; set; }
     }
 }

@@ -2,6 +2,10 @@
  * Stores the user's account values in backing fields behind public properties that assign without
  * validation.
  */
+using System;
+using System.Text;
+using Newtonsoft.Json;
+
 namespace Pin.Model
 {
     public class UserConfig
@@ -26,5 +30,18 @@ namespace Pin.Model
 
         private string centerDomain;
         public string CenterDomain { get => centerDomain; set => centerDomain = value; }
+
+        /// <summary>
+        /// 用户码：全部值的 JSON 再经 Base64，不含 '|' 与换行，可写入缓存文件的一行
+        /// </summary>
+        public string UserCode()
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(this)));
+        }
+
+        public static UserConfig FromUserCode(string code)
+        {
+            return JsonConvert.DeserializeObject<UserConfig>(Encoding.UTF8.GetString(Convert.FromBase64String(code)));
+        }
     }
 }
