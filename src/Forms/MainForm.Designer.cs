@@ -28,7 +28,10 @@ namespace Pin.Forms
             this.btnOk = new Pin.Base.ButtonEx();
             this.webHandler = new Pin.Handler.WebHandler();
             this.bindingSource1 = new System.Windows.Forms.BindingSource(this.components);
-            this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
+            // Mono's NotifyIcon(IContainer) leaves the container empty, so the icon is added by hand
+            // and disposed with the form instead of by a finalizer after the display is gone.
+            this.notifyIcon1 = new System.Windows.Forms.NotifyIcon();
+            this.components.Add(this.notifyIcon1);
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.menuShow = new System.Windows.Forms.ToolStripMenuItem();
             this.menuQuit = new System.Windows.Forms.ToolStripMenuItem();
