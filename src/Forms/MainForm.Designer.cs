@@ -28,6 +28,7 @@ namespace Pin.Forms
             this.btnOk = new Pin.Base.ButtonEx();
             this.webHandler = new Pin.Handler.WebHandler();
             this.bindingSource1 = new System.Windows.Forms.BindingSource(this.components);
+            this.dataGridView1 = new System.Windows.Forms.DataGridView();
             // Mono's NotifyIcon(IContainer) leaves the container empty, so the icon is added by hand
             // and disposed with the form instead of by a finalizer after the display is gone.
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon();
@@ -93,6 +94,19 @@ namespace Pin.Forms
             this.btnOk.Text = "确定";
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
+            // bindingSource1
+            // 
+            this.bindingSource1.DataSource = typeof(Pin.Model.ServerStatItem);
+            // 
+            // dataGridView1
+            // 
+            this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.DataSource = this.bindingSource1;
+            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dataGridView1.Name = "dataGridView1";
+            this.dataGridView1.ReadOnly = true;
+            this.dataGridView1.RowHeadersVisible = false;
+            // 
             // notifyIcon1
             // 
             this.notifyIcon1.ContextMenuStrip = this.contextMenuStrip1;
@@ -113,6 +127,7 @@ namespace Pin.Forms
             // MainForm
             // 
             this.ClientSize = new System.Drawing.Size(800, 450);
+            this.Controls.Add(this.dataGridView1);
             this.Controls.Add(this.panel3);
             this.Name = "MainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -133,6 +148,7 @@ namespace Pin.Forms
         private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.Button btnReset;
         private System.Windows.Forms.Button btnOk;
+        private System.Windows.Forms.DataGridView dataGridView1;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem menuShow;

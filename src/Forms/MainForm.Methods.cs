@@ -4,7 +4,10 @@
  * stage has its own try block, so a failure while updating state still lets the form show.
  */
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Pin.Forms
@@ -88,8 +91,10 @@ namespace Pin.Forms
         /// <summary>
         /// 同步后端运行状态
         /// </summary>
-        private void SetAsync(bool isAlive, string info)
+        private Task SetAsync(bool isAlive, string info)
         {
+            _statisticsService.Enable = isAlive;
+            return webHandler.LogAsync(info);
         }
 
         /// <summary>
@@ -97,6 +102,30 @@ namespace Pin.Forms
         /// </summary>
         private void SetNotifyData()
         {
+            notifyIcon1.Text = $"Pin {(isAliveStatus ? "运行中" : "已停止")} ↑{_totalUp} ↓{_totalDown}";
+        }
+
+        /// <summary>
+        /// 统计回调：在界面线程上显示各服务器统计，并保存合计
+        /// </summary>
+        private void UpdateStatistics(ulong totalUp, ulong totalDown, List<Model.ServerStatItem> statistic)
+        {
+            if (!IsHandleCreated || IsDisposed)
+            {
+                return;
+            }
+            List<Model.ServerStatItem> items;
+            lock (statistic)
+            {
+                items = statistic.ToList();
+            }
+            BeginInvoke(new Action(() =>
+            {
+                _totalUp = totalUp;
+                _totalDown = totalDown;
+                bindingSource1.DataSource = items;
+                SetNotifyData();
+            }));
         }
     }
 }

@@ -4,9 +4,11 @@
  * for a window.
  */
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
+using Newtonsoft.Json;
 using Pin.Handler;
 
 namespace Pin.Forms
@@ -26,12 +28,19 @@ namespace Pin.Forms
 
         private bool isAliveStatus = false;//后端是否存活
 
+        private ulong _totalUp;//上传合计
+
+        private ulong _totalDown;//下载合计
+
         public MainForm()
         {
             InitializeComponent();
             _appFullStartFilepath = Application.ExecutablePath;
             FormClosing += Form_FormClosing;
             Application.ApplicationExit += Application_ApplicationExit;
+            var config = JsonConvert.DeserializeObject<Model.Config>(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.json")));
+            _statisticsService = new StatisticsService(config, UpdateStatistics, webHandler);
+            _statisticsService.LoadFromFile();
             AliveState(true, "启动");
         }
 

@@ -1,14 +1,16 @@
 /*
  * Keeps a live list of per-server statistics fed by one websocket connection and pushes it to a
- * callback. LoadFromFile creates a fresh ServerStatistics and starts two independent loops.
+ * callback. LoadFromFile reads the ServerStatistics that SaveToFile wrote (a fresh one when there is
+ * no file) and starts two independent loops.
  * LoopWebSocket connects to the first reachable configured server, parses each binary message as a
  * ServerStatus and updates or adds an entry keyed by server name and type. LoopReport prunes
  * entries older than five seconds once a second and hands the totals and the list to the callback.
  * Both loops share sStat and lock the list itself when adding or removing, and both run until stop
- * is set.
+ * is set, which Close does.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.WebSockets;
 using System.Threading;
@@ -194,7 +196,8 @@ namespace Pin.Handler
 
                             item.TotalDown = statistic.NetInTransfer;
                             item.TotalUp = statistic.NetOutTransfer;
-                            // Compared with the sStat totals, which this loop never writes.
+                            // Compared with the sStat totals, written below from the previous
+                            // message of any server.
                             item.AddDownTotal = statistic.NetInTransfer - this.sStat.TotalDown;
                             item.AddUpTotal = statistic.NetOutTransfer - this.sStat.TotalUp;
                             item.Uptime = statistic.Boottime;
@@ -203,6 +206,8 @@ namespace Pin.Handler
                             // with this one.
                             this.sStat.SumUp = SumUp;
                             this.sStat.SumDown = SumDown;
+                            this.sStat.TotalUp = statistic.NetOutTransfer;
+                            this.sStat.TotalDown = statistic.NetInTransfer;
                         }
                     }
                 }
@@ -252,13 +257,24 @@ namespace Pin.Handler
             }
         }
 
+        /// <summary>
+        /// 统计文件，与缓存文件同目录
+        /// </summary>
+        private static string StatisticsFile => Path.Combine(Path.GetDirectoryName(Global.cacheFile), "statistics.json");
+
         private void SaveUp()
         {
             if (!isLoaded) { return; }
+            lock (this.Statistic)
+            {
+                File.WriteAllText(StatisticsFile, JsonConvert.SerializeObject(this.sStat));
+            }
         }
 
         public void Close()
         {
+            stop = true;
+            clientWebSocket?.Abort();
         }
 
         public void LoadFromFile()
@@ -268,7 +284,9 @@ namespace Pin.Handler
             ThreadPool.QueueUserWorkItem(e =>
             {
                 this.SaveUp();
-                this.sStat = new Model.ServerStatistics();
+                this.sStat = File.Exists(StatisticsFile)
+                    ? JsonConvert.DeserializeObject<Model.ServerStatistics>(File.ReadAllText(StatisticsFile))
+                    : new Model.ServerStatistics();
                 _ = this.LoopWebSocket();
                 _ = this.LoopReport();
                 this.isLoaded = true;
