@@ -170,7 +170,7 @@ namespace Pin.Handler
                     string[] array = hs.Keys.Cast<string>().ToArray();
                     foreach (string text2 in array)
                     {
-                        streamWriter.WriteLine(text2 + "|" + ((hs[text2] == null) ? "" : hs[text2].ToString()));
+                        streamWriter.WriteLine(text2 + "|" + ((hs[text2] == null) ? "" : hs[text2] is UserConfig config ? ToUserCode(config) : hs[text2].ToString()));
                     }
                 }
                 catch (Exception ex)
@@ -195,14 +195,16 @@ namespace Pin.Handler
         {
             if (key != null && key.Length > 0 && name != null && name.Length > 0 && salt != null && salt.Length > 0)
             {
-                byte[] array = new byte[8];
-                array = Encoding.Default.GetBytes(salt);
-                DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
-                byte[] encrypted = Convert.FromBase64String(data);
-                byte[] rgbKey = dESCryptoServiceProvider.CreateDecryptor(Encoding.Default.GetBytes(key), array).TransformFinalBlock(encrypted, 0, encrypted.Length);
-                dESCryptoServiceProvider.Clear();
-                string @string = Encoding.Default.GetString(rgbKey);
-                return @string.Contains(name + "=");
+                try
+                {
+                    string @string = Encoding.Default.GetString(SimpleAes.Decrypt(data, key, salt));
+                    return @string.Contains(name + "=");
+                }
+                catch
+                {
+                    // Not ciphertext written by EncryptText.
+                    return false;
+                }
             }
 
             return false;

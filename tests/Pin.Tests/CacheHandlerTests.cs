@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using System.IO;
+using Pin.Handler;
+using Pin.Model;
+using Xunit;
+
+namespace Pin.Tests
+{
+    public class CacheHandlerTests
+    {
+        public CacheHandlerTests()
+        {
+            Global.cacheFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dat");
+        }
+
+        [Fact]
+        public void SetCacheWritesKeyValueLinesThatGetCacheReadsAndDeleteDataRemoves()
+        {
+            Hashtable cache = CacheHandler.SetCache(null, "Theme", "dark");
+            Assert.Equal("dark", CacheHandler.GetCache(cache, "Theme"));
+            Assert.Contains("Theme|dark", File.ReadAllLines(Global.cacheFile));
+
+            // Load hands back only a cache that holds both LineData and LastConnect.
+            Assert.Empty(CacheHandler.Load());
+
+            CacheHandler.DeleteData();
+            Assert.False(File.Exists(Global.cacheFile));
+            Assert.False(CacheHandler.Save(null));
+        }
+
+        [Fact]
+        public void SavedUserConfigComesBackWholeThroughLoad()
+        {
+            var user = new UserConfig { DeviceID = "dev-1", ProductID = 7, Token = "t|ok", Email = "a@b.c", CenterDomain = "center.example" };
+            var cache = new Hashtable
+            {
+                ["LineData"] = user,
+                ["LastConnect"] = new UserConfig { Email = "old@b.c" }.UserCode(),
+            };
+            Assert.True(CacheHandler.Save(cache));
+
+            var loaded = UserConfig.FromUserCode(CacheHandler.Load()["LineData"].ToString());
+            Assert.Equal(user.DeviceID, loaded.DeviceID);
+            Assert.Equal(user.ProductID, loaded.ProductID);
+            Assert.Equal(user.Token, loaded.Token);
+            Assert.Equal(user.Email, loaded.Email);
+            Assert.Equal(user.CenterDomain, loaded.CenterDomain);
+        }
+    }
+}
