@@ -98,6 +98,7 @@ namespace Pin.Handler
                     for (i = 0; i < this.config.Servers.Count; i++)
                     {
                         var server = this.config.Servers[i];
+                        clientWebSocket?.Dispose();
                         this.clientWebSocket = new ClientWebSocket();
                         clientWebSocket?.Options.SetRequestHeader("cf-access-token", server.Secret);
                         var url = $"{server.Server.Replace("https://", "wss://").Replace("http://", "ws://").TrimEnd('/')}/stat";
@@ -159,7 +160,11 @@ namespace Pin.Handler
                             string key = $"{statistic.ServerName}@{statistic.Type}";
                             ulong SumUp = statistic.NetOutSpeed;
                             ulong SumDown = statistic.NetInSpeed;
-                            var item = this.Statistic.FirstOrDefault(e => e.Name == key);
+                            Model.ServerStatItem item;
+                            lock (this.Statistic)
+                            {
+                                item = this.Statistic.FirstOrDefault(e => e.Name == key);
+                            }
                             if (item == null)
                             {
                                 item = new Model.ServerStatItem()
@@ -176,9 +181,10 @@ namespace Pin.Handler
                             item.Time = DateTime.Now;
 
                             // sStat.SumUp holds the out speed of the previous message from any
-                            // server, so a previous 300 and a current 500 give AddUp 200.
-                            item.AddUp = SumUp - this.sStat.SumUp;
-                            item.AddDown = SumDown - this.sStat.SumDown;
+                            // server, so a previous 300 and a current 500 give AddUp 200, and a
+                            // previous 500 and a current 300 give -200.
+                            item.AddUp = (long)SumUp - (long)this.sStat.SumUp;
+                            item.AddDown = (long)SumDown - (long)this.sStat.SumDown;
 
                             item.Up = statistic.NetOutSpeed;
                             item.Down = statistic.NetInSpeed;
@@ -198,8 +204,8 @@ namespace Pin.Handler
                             item.TotalUp = statistic.NetOutTransfer;
                             // Compared with the sStat totals, written below from the previous
                             // message of any server.
-                            item.AddDownTotal = statistic.NetInTransfer - this.sStat.TotalDown;
-                            item.AddUpTotal = statistic.NetOutTransfer - this.sStat.TotalUp;
+                            item.AddDownTotal = (long)statistic.NetInTransfer - (long)this.sStat.TotalDown;
+                            item.AddUpTotal = (long)statistic.NetOutTransfer - (long)this.sStat.TotalUp;
                             item.Uptime = statistic.Boottime;
 
                             // Stored so the next message, whatever server sent it, is compared
@@ -295,12 +301,15 @@ namespace Pin.Handler
 
         public void ResetTotalStatistics()
         {
-            foreach (var item in this.Statistic)
+            lock (this.Statistic)
             {
-                // The entry named "Total" keeps its transfer totals.
-                if (item.Name == "Total") { continue; }
-                item.TotalDown = 0;
-                item.TotalUp = 0;
+                foreach (var item in this.Statistic)
+                {
+                    // The entry named "Total" keeps its transfer totals.
+                    if (item.Name == "Total") { continue; }
+                    item.TotalDown = 0;
+                    item.TotalUp = 0;
+                }
             }
         }
     }

@@ -22,10 +22,10 @@ namespace Pin.Model
         public ulong Costs { get; set; }
         public ulong TotalUp { get; set; }
         public ulong TotalDown { get; set; }
-        public ulong AddUp { get; set; }
-        public ulong AddDown { get; set; }
-        public ulong AddUpTotal { get; set; }
-        public ulong AddDownTotal { get; set; }
+        public long AddUp { get; set; }
+        public long AddDown { get; set; }
+        public long AddUpTotal { get; set; }
+        public long AddDownTotal { get; set; }
         public ulong Uptime { get; set; }
         public string Server { get; set; }
         public uint WebSocketType { get; set; }

@@ -77,6 +77,14 @@ namespace Pin.Tests
         public void EntriesArriveKeyedByServerAndTypeFromTheNextServerWhenTheSecretIsRefused()
         {
             var (service, totalUp, totalDown, entries) = Start(config);
+            // From the second round on, hk-1 follows jp-2's higher out speed and transfer.
+            Thread.Sleep(2000);
+            lock (service.Statistic)
+            {
+                var later = service.Statistic.Single(e => e.Name == "hk-1@1");
+                Assert.Equal(51200L - 409600L, later.AddUp);
+                Assert.Equal(268435456L - 2147483648L, later.AddUpTotal);
+            }
             service.Close();
 
             var hk = entries.Single(e => e.Name == "hk-1@1");
