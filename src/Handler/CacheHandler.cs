@@ -20,12 +20,12 @@ namespace Pin.Handler
                 string text2 = cache["LineData"].ToString();
                 if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LastConnect", text))
                 {
-                    cache["LastConnect"] = EncryptText("SocksPinKey", "SocksPinSalt", text);
+                    cache["LastConnect"] = Encoding.Default.GetString(SimpleAes.Decrypt(text, "SocksPinKey", "SocksPinSalt"));
                 }
 
                 if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LineData", text2))
                 {
-                    cache["LineData"] = EncryptText("SocksPinKey", "SocksPinSalt", text2);
+                    cache["LineData"] = Encoding.Default.GetString(SimpleAes.Decrypt(text2, "SocksPinKey", "SocksPinSalt"));
                 }
 
                 return cache;
@@ -79,16 +79,17 @@ namespace Pin.Handler
             }
 
             string text = "";
+            string lastConnect = "";
             try
             {
                 if (hs.ContainsKey("LastConnect"))
                 {
-                    text = hs["LastConnect"].ToString();
+                    text = lastConnect = hs["LastConnect"].ToString();
                 }
 
                 if (hs.ContainsKey("LineData"))
                 {
-                    hs["LineData"] = ToUserCode((UserConfig)hs["LineData"]);
+                    hs["LineData"] = hs["LineData"] is UserConfig config ? ToUserCode(config) : hs["LineData"];
                     hs["LastConnect"] = FromUserCode(text);
                     text = hs["LineData"].ToString();
                 }
@@ -111,7 +112,7 @@ namespace Pin.Handler
 
                     try
                     {
-                        hs["LastConnect"] = EncryptText("SocksPinKey", "SocksPinSalt", text);
+                        hs["LastConnect"] = EncryptText("SocksPinKey", "SocksPinSalt", lastConnect);
                     }
                     catch
                     {
@@ -129,7 +130,7 @@ namespace Pin.Handler
 
                     try
                     {
-                        hs["LastConnect"] = FromUserCode(text);
+                        hs["LastConnect"] = FromUserCode(lastConnect);
                     }
                     catch
                     {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Text;
 using Pin.Handler;
 using Pin.Model;
 using Xunit;
@@ -46,6 +48,26 @@ namespace Pin.Tests
             Assert.Equal(user.Token, loaded.Token);
             Assert.Equal(user.Email, loaded.Email);
             Assert.Equal(user.CenterDomain, loaded.CenterDomain);
+            Assert.Equal("old@b.c", UserConfig.FromUserCode(CacheHandler.Load()["LastConnect"].ToString()).Email);
+
+            // SetCache loads the table, where LineData is text, and saves it again.
+            CacheHandler.SetCache(null, "Theme", "dark");
+            Assert.Equal("a@b.c", UserConfig.FromUserCode(CacheHandler.Load()["LineData"].ToString()).Email);
+        }
+
+        [Fact]
+        public void EncryptedValuesComeBackDecryptedAndLastConnectStaysItsOwn()
+        {
+            string Encrypt(string text) => SimpleAes.Encrypt(Encoding.Default.GetBytes(text), "SocksPinKey", "SocksPinSalt");
+            File.WriteAllLines(Global.cacheFile, new[] { "LineData|" + Encrypt("LineData=line"), "LastConnect|" + Encrypt("LastConnect=last") });
+            Hashtable loaded = CacheHandler.Load();
+            Assert.Equal("LineData=line", loaded["LineData"]);
+            Assert.Equal("LastConnect=last", loaded["LastConnect"]);
+
+            string last = new UserConfig { Email = "old@b.c" }.UserCode();
+            Assert.True(CacheHandler.Save(new Hashtable { ["LineData"] = Encrypt("LineData=line"), ["LastConnect"] = last }));
+            string savedLast = File.ReadAllLines(Global.cacheFile).Single(l => l.StartsWith("LastConnect|")).Substring(12);
+            Assert.Equal(last, Encoding.Default.GetString(SimpleAes.Decrypt(savedLast, "SocksPinKey", "SocksPinSalt")));
         }
     }
 }
