@@ -177,7 +177,7 @@ namespace Pin.Base
             // Graphics is handed back in its earlier mode.
             PinUI.SetHighQuality(e.Graphics);
 
-            SolidBrush b = new SolidBrush(Color.White);
+            using SolidBrush b = new SolidBrush(Color.White);
             // The client area is cleared to white first, so the corners outside a rounded path
             // show white.
             e.Graphics.FillRectangle(b, this.ClientRectangle);
@@ -329,19 +329,19 @@ namespace Pin.Base
 
                 if (radius == 0)
                 {
-                    iGraph.FillRectangle(new SolidBrush(c1), rect);
+                    using (SolidBrush brush = new SolidBrush(c1)) iGraph.FillRectangle(brush, rect);
                     // The square-cornered border uses iColor if given, otherwise
                     // SystemColors.ButtonShadow. The rounded branch instead outlines the path in
                     // the fill colour c1, so it shows no contrasting edge.
-                    if (isLine) iGraph.DrawRectangle(new Pen(iColor ?? SystemColors.ButtonShadow), rect);
+                    if (isLine) using (Pen pen = new Pen(iColor ?? SystemColors.ButtonShadow)) iGraph.DrawRectangle(pen, rect);
                 }
                 else
                 {
-                    GraphicsPath path =
+                    using GraphicsPath path =
                         CreateRoundPath(rect.Left, rect.Top, rect.Right, rect.Bottom, radius);
 
-                    iGraph.FillPath(new SolidBrush(c1), path);
-                    if (isLine) iGraph.DrawPath(new Pen(c1), path);
+                    using (SolidBrush brush = new SolidBrush(c1)) iGraph.FillPath(brush, path);
+                    if (isLine) using (Pen pen = new Pen(c1)) iGraph.DrawPath(pen, path);
                 }
             }
 
@@ -353,13 +353,14 @@ namespace Pin.Base
         private void DrawText(Rectangle rect, Graphics g, Color forecolor)
         {
             // Alpha is forced to 255, so a translucent colour is drawn opaque.
-            SolidBrush b = new SolidBrush(Color.FromArgb(255, forecolor));
-            var font = new Font(this.Font.Name, this.Font.Size, this.Font.Style);
+            using SolidBrush b = new SolidBrush(Color.FromArgb(255, forecolor));
+            using var font = new Font(this.Font.Name, this.Font.Size, this.Font.Style);
             // Only the Size of the measured bounds is passed on here; the computed offsets are
             // not.
             SizeF betweenSize = GetTextBounds(rect, g).Size;
 
-            g.DrawString(this.Text, font, b, rect.Res(new Size(4, 4)), new StringFormat().SetConten(this.TextAlign, b, betweenSize.Width, betweenSize.Height));
+            using StringFormat format = new StringFormat().SetConten(this.TextAlign, b, betweenSize.Width, betweenSize.Height);
+            g.DrawString(this.Text, font, b, rect.Res(new Size(4, 4)), format);
         }
 
         /// <summary>
@@ -367,7 +368,7 @@ namespace Pin.Base
         /// </summary>
         private RectangleF GetTextBounds(Rectangle iRectangle, Graphics g)
         {
-            var font = new Font(this.Font.Name, this.Font.Size, this.Font.Style);
+            using var font = new Font(this.Font.Name, this.Font.Size, this.Font.Style);
 
             SizeF betweenSize = g.MeasureString(this.Text, font);
 
