@@ -1,6 +1,6 @@
 /*
- * Controls how the main form ends. An ordinary close only hides the window. A system shutdown or a
- * call to Quit reports the service as not alive, pushes the notify data, disposes the form and
+ * Controls how the main form ends. An ordinary close only hides the window. A system shutdown, the
+ * application's exit event or a call to Quit reports the service as not alive, pushes the notify data, disposes the form and
  * exits the process.
  */
 using IWshRuntimeLibrary;
@@ -59,10 +59,10 @@ namespace Pin.Forms
 
         private void Application_ApplicationExit(object sender, EventArgs e)
         {
-            // Close is then handled by Form_FormClosing, which decides between hiding the window
-            // and quitting.
+            // Close would count as an ordinary close and only hide the window, so the program
+            // quits as it does on a system shutdown.
             SetNotifyData();
-            Close();
+            Quit();
         }
 
         protected override void Dispose(bool disposing)
