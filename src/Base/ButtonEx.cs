@@ -1,6 +1,6 @@
 /*
  * Paints a Windows Forms button entirely by hand, choosing background and caption colours from the
- * last mouse event and from focus. The mouse overrides record that event in msm and request a
+ * last mouse event and from focus. The mouse overrides record that event in mouseState and request a
  * repaint. OnPaint then picks each colour for the current state, using the public colour property
  * when it is set and a built-in fallback field when it is Color.Empty. DrawBackground fills either
  * a plain rectangle or a rounded path built by CreateRoundPath. DrawText draws the caption over
@@ -55,7 +55,7 @@ namespace Pin.Base
         /// Starts as Leave, so a button that has not yet seen the mouse paints with the normal or
         /// focused colours.
         /// </summary>
-        private ButtonState msm = ButtonState.Leave;
+        private ButtonState mouseState = ButtonState.Leave;
 
         /// <summary>
         /// 获取或设置当鼠标悬停的时候的背景绘制颜色
@@ -164,7 +164,7 @@ namespace Pin.Base
         {
             // Resets the state and repaints even while the control is disabled, which
             // OnEnabledChanged relies on.
-            this.msm = ButtonState.Leave;
+            this.mouseState = ButtonState.Leave;
             this.Invalidate();
         }
 
@@ -186,7 +186,7 @@ namespace Pin.Base
             {
                 // Up is painted like Enter: after a click the pointer is still over the button, so
                 // it returns to the hover look.
-                if ((msm == ButtonState.Enter) || (msm == ButtonState.Up))
+                if ((mouseState == ButtonState.Enter) || (mouseState == ButtonState.Up))
                 {
                     if (HoverBackColor.Equals(Color.Empty))
                     {
@@ -205,7 +205,7 @@ namespace Pin.Base
                         DrawText(ClientRectangle, e.Graphics, HoverForeColor);
                     }
                 }
-                else if (msm == ButtonState.Down)
+                else if (mouseState == ButtonState.Down)
                 {
                     if (PressBackColor.Equals(Color.Empty))
                     {
@@ -224,7 +224,7 @@ namespace Pin.Base
                         DrawText(ClientRectangle, e.Graphics, PressForeColor);
                     }
                 }
-                else if (msm == ButtonState.Leave)
+                else if (mouseState == ButtonState.Leave)
                 {
                     // In the Leave state, focus decides only the background. The caption uses
                     // EnterForeColor or fore1 whether or not the button is focused.
@@ -278,7 +278,7 @@ namespace Pin.Base
         {
             // The state is set before base.OnMouseEnter runs, so anything handling the event
             // already sees the new state. The repaint is skipped while the control is disabled.
-            msm = ButtonState.Enter;
+            mouseState = ButtonState.Enter;
             base.OnMouseEnter(e);
             if (this.Enabled)
                 Invalidate();
@@ -286,7 +286,7 @@ namespace Pin.Base
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            msm = ButtonState.Leave;
+            mouseState = ButtonState.Leave;
             base.OnMouseLeave(e);
             if (this.Enabled)
                 Invalidate();
@@ -294,7 +294,7 @@ namespace Pin.Base
 
         protected override void OnMouseDown(MouseEventArgs mevent)
         {
-            msm = ButtonState.Down;
+            mouseState = ButtonState.Down;
             base.OnMouseDown(mevent);
             if (this.Enabled)
                 Invalidate();
@@ -302,7 +302,7 @@ namespace Pin.Base
 
         protected override void OnMouseUp(MouseEventArgs mevent)
         {
-            msm = ButtonState.Up;
+            mouseState = ButtonState.Up;
             base.OnMouseUp(mevent);
             if (this.Enabled)
                 Invalidate();
@@ -359,8 +359,8 @@ namespace Pin.Base
             // not.
             SizeF betweenSize = GetTextBounds(rect, g).Size;
 
-            using StringFormat format = new StringFormat().SetConten(this.TextAlign, b, betweenSize.Width, betweenSize.Height);
-            g.DrawString(this.Text, font, b, rect.Res(new Size(4, 4)), format);
+            using StringFormat format = new StringFormat().SetContent(this.TextAlign, b, betweenSize.Width, betweenSize.Height);
+            g.DrawString(this.Text, font, b, rect.Deflate(new Size(4, 4)), format);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace Pin.Controls
         /// <summary>
         /// 四边各缩进 size
         /// </summary>
-        public static Rectangle Res(this Rectangle rect, Size size)
+        public static Rectangle Deflate(this Rectangle rect, Size size)
         {
             return Rectangle.Inflate(rect, -size.Width, -size.Height);
         }
@@ -39,7 +39,7 @@ namespace Pin.Controls
         /// <summary>
         /// 按 ContentAlignment 设置文本的水平与垂直对齐
         /// </summary>
-        public static StringFormat SetConten(this StringFormat format, ContentAlignment alignment, Brush brush, float width, float height)
+        public static StringFormat SetContent(this StringFormat format, ContentAlignment alignment, Brush brush, float width, float height)
         {
             int value = (int)alignment;
             // ContentAlignment 每行三个值：左、中、右
