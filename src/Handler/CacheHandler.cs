@@ -16,16 +16,16 @@ namespace Pin.Handler
             Hashtable cache = ReadCacheFile();
             if (cache.Contains("LastConnect") && cache.Contains("LineData"))
             {
-                string text = cache["LastConnect"].ToString();
-                string text2 = cache["LineData"].ToString();
-                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LastConnect", text))
+                string lastConnect = cache["LastConnect"].ToString();
+                string lineData = cache["LineData"].ToString();
+                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LastConnect", lastConnect))
                 {
-                    cache["LastConnect"] = Encoding.Default.GetString(SimpleAes.Decrypt(text, "SocksPinKey", "SocksPinSalt"));
+                    cache["LastConnect"] = Encoding.Default.GetString(SimpleAes.Decrypt(lastConnect, "SocksPinKey", "SocksPinSalt"));
                 }
 
-                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LineData", text2))
+                if (ContainsEncryptedKey("SocksPinKey", "SocksPinSalt", "LineData", lineData))
                 {
-                    cache["LineData"] = Encoding.Default.GetString(SimpleAes.Decrypt(text2, "SocksPinKey", "SocksPinSalt"));
+                    cache["LineData"] = Encoding.Default.GetString(SimpleAes.Decrypt(lineData, "SocksPinKey", "SocksPinSalt"));
                 }
 
                 return cache;
@@ -36,7 +36,7 @@ namespace Pin.Handler
 
         private static Hashtable ReadCacheFile()
         {
-            Hashtable hashtable = new Hashtable();
+            Hashtable cache = new Hashtable();
 
             if (File.Exists(Global.cacheFile))
             {
@@ -48,27 +48,27 @@ namespace Pin.Handler
                 catch (Exception)
                 {
                     File.SetAttributes(Global.cacheFile, attributes ^ FileAttributes.Hidden);
-                    hashtable = ReadCacheFile();
+                    cache = ReadCacheFile();
                 }
             }
             else
             {
-                return hashtable;
+                return cache;
             }
 
             StreamReader streamReader = new StreamReader(Global.cacheFile);
             while (streamReader.Peek() >= 0)
             {
-                string text = streamReader.ReadLine();
-                string[] array = text.Split('|');
-                if (array.Length == 2 && !hashtable.ContainsKey(array[0]))
+                string line = streamReader.ReadLine();
+                string[] parts = line.Split('|');
+                if (parts.Length == 2 && !cache.ContainsKey(parts[0]))
                 {
-                    hashtable.Add(array[0], array[1]);
+                    cache.Add(parts[0], parts[1]);
                 }
             }
 
             streamReader.Close();
-            return hashtable;
+            return cache;
         }
 
         public static bool Save(Hashtable hs)
@@ -138,18 +138,18 @@ namespace Pin.Handler
                 }
             }
 
-            bool flag = false;
+            bool exists = false;
 
             try
             {
-                flag = File.Exists(Global.cacheFile);
+                exists = File.Exists(Global.cacheFile);
             }
             catch
             {
                 return false;
             }
 
-            if (flag)
+            if (exists)
             {
                 try
                 {
@@ -168,10 +168,10 @@ namespace Pin.Handler
             {
                 try
                 {
-                    string[] array = hs.Keys.Cast<string>().ToArray();
-                    foreach (string text2 in array)
+                    string[] keys = hs.Keys.Cast<string>().ToArray();
+                    foreach (string key in keys)
                     {
-                        streamWriter.WriteLine(text2 + "|" + ((hs[text2] == null) ? "" : hs[text2] is UserConfig config ? ToUserCode(config) : hs[text2].ToString()));
+                        streamWriter.WriteLine(key + "|" + ((hs[key] == null) ? "" : hs[key] is UserConfig config ? ToUserCode(config) : hs[key].ToString()));
                     }
                 }
                 catch (Exception ex)
@@ -198,8 +198,8 @@ namespace Pin.Handler
             {
                 try
                 {
-                    string @string = Encoding.Default.GetString(SimpleAes.Decrypt(data, key, salt));
-                    return @string.Contains(name + "=");
+                    string decrypted = Encoding.Default.GetString(SimpleAes.Decrypt(data, key, salt));
+                    return decrypted.Contains(name + "=");
                 }
                 catch
                 {
