@@ -106,13 +106,13 @@ namespace Pin.Handler
                         {
                             continue;
                         }
-                        var TokenSource = new CancellationTokenSource();
+                        var tokenSource = new CancellationTokenSource();
                         // The connect attempt is cancelled after the configured TimeOutDelay and
                         // then counts as a failure for that server.
-                        TokenSource.CancelAfter(webHandler.NetWorkConfig.TimeOutDelay);
+                        tokenSource.CancelAfter(webHandler.NetWorkConfig.TimeOutDelay);
                         try
                         {
-                            await clientWebSocket.ConnectAsync(uri, TokenSource.Token);
+                            await clientWebSocket.ConnectAsync(uri, tokenSource.Token);
                         }
                         catch (Exception ex)
                         {
@@ -138,8 +138,7 @@ namespace Pin.Handler
                 {
                     while (clientWebSocket.State == WebSocketState.Open)
                     {
-                        var cancellationToken = CancellationToken.None;
-                        var result = await clientWebSocket.ReceiveAsync(new ArraySegment<byte>(buffer), cancellationToken);
+                        var result = await clientWebSocket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
                         if (result.MessageType == WebSocketMessageType.Binary && result.EndOfMessage)
                         {
 
@@ -158,8 +157,6 @@ namespace Pin.Handler
                             // Entries are kept per server and type, so server "a" with type 2 is
                             // stored as "a@2".
                             string key = $"{statistic.ServerName}@{statistic.Type}";
-                            ulong SumUp = statistic.NetOutSpeed;
-                            ulong SumDown = statistic.NetInSpeed;
                             Model.ServerStatItem item;
                             lock (this.Statistic)
                             {
@@ -183,8 +180,8 @@ namespace Pin.Handler
                             // sStat.SumUp holds the out speed of the previous message from any
                             // server, so a previous 300 and a current 500 give AddUp 200, and a
                             // previous 500 and a current 300 give -200.
-                            item.AddUp = (long)SumUp - (long)this.sStat.SumUp;
-                            item.AddDown = (long)SumDown - (long)this.sStat.SumDown;
+                            item.AddUp = (long)statistic.NetOutSpeed - (long)this.sStat.SumUp;
+                            item.AddDown = (long)statistic.NetInSpeed - (long)this.sStat.SumDown;
 
                             item.Up = statistic.NetOutSpeed;
                             item.Down = statistic.NetInSpeed;
@@ -210,8 +207,8 @@ namespace Pin.Handler
 
                             // Stored so the next message, whatever server sent it, is compared
                             // with this one.
-                            this.sStat.SumUp = SumUp;
-                            this.sStat.SumDown = SumDown;
+                            this.sStat.SumUp = statistic.NetOutSpeed;
+                            this.sStat.SumDown = statistic.NetInSpeed;
                             this.sStat.TotalUp = statistic.NetOutTransfer;
                             this.sStat.TotalDown = statistic.NetInTransfer;
                         }
