@@ -8,7 +8,6 @@ namespace Pin.Base;
 
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -56,7 +55,6 @@ public class NoBorderForm : Form
 
     protected override CreateParams CreateParams
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
             aeroEnabled = CheckAeroEnabled();
@@ -76,13 +74,11 @@ public class NoBorderForm : Form
     [DllImport("Gdi32.dll", EntryPoint = "CreateRoundRectRgn")]
     private static extern nint CreateRoundRectRgn(int leftRect, int topRect, int rightRect, int bottomRect, int widthEllipse, int heightEllipse);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public NoBorderForm()
     {
         InitializeComponent();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private bool CheckAeroEnabled()
     {
         if (IsWindows && Environment.OSVersion.Version.Major >= 6)
@@ -94,7 +90,6 @@ public class NoBorderForm : Form
         return false;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void WndProc(ref Message m)
     {
         // aeroEnabled is only ever true on Windows, where the dwmapi calls exist.
@@ -108,7 +103,6 @@ public class NoBorderForm : Form
         base.WndProc(ref m);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected void DragWindow(object sender, MouseEventArgs e)
     {
         if (e.Button == MouseButtons.Left && IsWindows)
@@ -118,7 +112,6 @@ public class NoBorderForm : Form
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
         if (disposing && components != null)
@@ -128,7 +121,6 @@ public class NoBorderForm : Form
         base.Dispose(disposing);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void InitializeComponent()
     {
         components = new Container();
