@@ -10,16 +10,16 @@ namespace Routing
     internal class ProxyNode
     {
         /// <summary>
-        /// Index and IndexId are separate fields: SetIndexId writes only Index, while the indexId
+        /// Index and IndexId are separate fields: GetIndex and SetIndex use Index, while the indexId
         /// property reads and writes IndexId.
         /// </summary>
         private int Index;
-        public int GetIndexId()
+        public int GetIndex()
         {
             return Index;
         }
 
-        public void SetIndexId(int value)
+        public void SetIndex(int value)
         {
             Index = value;
         }
