@@ -20,11 +20,11 @@ namespace Pin.Forms
         {
         }
 
-        public bool CreateDesktopShortcut(string FileName, string exePath, string workingDir, string iconPath)
+        public bool CreateDesktopShortcut(string fileName, string exePath, string workingDir, string iconPath)
         {
             try
             {
-                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), FileName + ".lnk");
+                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), fileName + ".lnk");
                 IWshShortcut shortcut = (IWshShortcut)new WshShell().CreateShortcut(path);
                 shortcut.TargetPath = exePath;
                 shortcut.WorkingDirectory = workingDir;
